@@ -1,0 +1,316 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Advertisements;
+    /// <summary>
+    /// Switches the menu panels, keeps the sound toggle and steps through the three selectable
+    /// characters.
+    /// </summary>
+    public class mainmenuManager : MonoBehaviour
+    {
+        public GameObject Startpanel;
+        public GameObject Quitpanel;
+        public GameObject levelSelection;
+        public GameObject Loadingpanel;
+        public GameObject Settings;
+        public GameObject LoadingScript;
+        public GameObject playerselection;
+        public GameObject[] players;
+        public static int currentLevel;
+        public GameObject SoundsBtn;
+        public Sprite SoundOn;
+        public Sprite SoundOff;
+        public GameObject[] LvlBtn;
+        public GameObject[] LvlTxt;
+        public int Score;
+        public GameObject Cam1, cam2;
+        int i = 0;
+        public AudioSource tap;
+        public GameObject ButtonBtn;
+       public adsJD ads;
+        void Start()
+        {
+            // Resets time scale so the menu runs at normal speed whatever value an earlier scene
+            // left.
+            Time.timeScale = 1;
+            
+            Score = PlayerPrefs.GetInt("Score");
+            // Sounds is forced to 1 on every Start, so the check below always unpauses audio and
+            // the mute lasts only until the menu reloads.
+            PlayerPrefs.SetInt("Sounds", 1);
+        // The interstitial is requested here so that settings() has one to show.
+        ads.requestInterstitialAd();
+        ads.showBannerAd();
+        Cam1.SetActive(true);
+           cam2.SetActive(false);
+        ButtonBtn.SetActive(false);
+        
+        
+            //Levels 
+            if (!PlayerPrefs.HasKey("LevelsCompleted"))
+            {
+                // On first launch, one level counts as completed.
+                PlayerPrefs.SetInt("LevelsCompleted", 1);
+            }
+
+            for (int i = 1; i < LvlBtn.Length; i++)
+            {
+                if (PlayerPrefs.GetInt("LevelsCompleted") > i)
+                {
+                    
+                }
+            }
+
+            if (PlayerPrefs.GetInt("Sounds") == 0)
+            {
+                
+                AudioListener.pause = true;
+            }
+            else
+            {
+                
+                AudioListener.pause = false;
+            }
+
+            Startpanel.SetActive(true);
+            levelSelection.SetActive(false);
+            Settings.SetActive(false);
+
+            Quitpanel.SetActive(false);
+        }
+
+        void Update()
+        {
+
+
+            // On Android the back button arrives as Escape, so it closes the app without showing
+            // the quit panel.
+            if (Input.GetKeyDown(KeyCode.Escape))
+            {
+                Debug.Log("Quit Called");
+                Application.Quit();
+            }
+
+    }
+
+        public void Play()
+        {
+           tap.Play();
+        PlayerPrefs.SetInt("level_ads", 1);
+        Startpanel.SetActive(false);
+            Quitpanel.SetActive(false);
+
+            Loadingpanel.SetActive(true);
+        }
+
+        public void settings()
+        {
+           tap.Play();
+        Settings.SetActive(true);
+        ads.showInterstitialAd();
+        }
+
+    public void LevelSelection(int Levelnum)
+    {
+        
+        Loadingpanel.SetActive(true);
+        levelSelection.SetActive(false);
+        
+        
+            // Stored in PlayerPrefs so that LevelLoader can read it back when loading starts.
+            PlayerPrefs.SetInt("currentLevel", Levelnum);
+            currentLevel = PlayerPrefs.GetInt("currentLevel");
+            Debug.Log(currentLevel);
+    }
+
+    
+ 
+
+        public void BackonGui()
+        {
+           tap.Play();
+
+        ButtonBtn.SetActive(false);
+        Startpanel.SetActive(true);
+            levelSelection.SetActive(false);
+
+            Quitpanel.SetActive(false);
+            Settings.SetActive(false);
+            playerselection.SetActive(false);
+       
+
+        }
+        public void link()
+        {
+            Application.OpenURL("https://www.facebook.com/examplestudio/");
+        }
+
+        public void Quit()
+        {
+           tap.Play();
+        Startpanel.SetActive(false);
+            levelSelection.SetActive(false);
+
+            Quitpanel.SetActive(true);
+            
+
+        }
+
+        public void yesQuit()
+        {
+           tap.Play();
+        Application.Quit();
+        }
+
+        public void NOQuit()
+        {
+            tap.Play();
+        Startpanel.SetActive(true);
+            Quitpanel.SetActive(false);
+        }
+
+    public void back()
+    {
+        tap.Play();
+        Startpanel.SetActive(true);
+        levelSelection.SetActive(false);
+
+        Quitpanel.SetActive(false);
+        Settings.SetActive(false);
+        playerselection.SetActive(false);
+        cam2.SetActive(false);
+        }
+
+        public void Sounds()
+        {
+           tap.Play();
+        // 0 means muted. Any other value is treated as on and flips to 0.
+        if (PlayerPrefs.GetInt("Sounds") == 0)
+            {
+                PlayerPrefs.SetInt("Sounds", 1);
+                SoundsBtn.GetComponent<Image>().sprite = SoundOn;
+                AudioListener.pause = false;
+
+            }
+            else
+            {
+                PlayerPrefs.SetInt("Sounds", 0);
+                SoundsBtn.GetComponent<Image>().sprite = SoundOff;
+                AudioListener.pause = true;
+            }
+        }
+
+  
+    public void Selectplayer()
+    {
+        tap.Play();
+        Cam1.SetActive(true);
+        // Both cameras stay on while choosing a character. back() turns off only cam2.
+        cam2.SetActive(true);
+
+        Startpanel.SetActive(false);
+        levelSelection.SetActive(false);
+
+        Settings.SetActive(false);
+        Quitpanel.SetActive(false);
+        playerselection.SetActive(true);
+        // players needs at least three entries. The selection opens on players[1], but i is left
+        // as it was.
+        players[0].SetActive(false);
+        players[1].SetActive(true);
+        players[2].SetActive(false);
+        
+    }
+
+    public void freeCoins()
+    {
+    }
+
+
+   
+
+    public void Nextplayer()
+    {
+        tap.Play();
+        // Shows the character at i, then moves i forward and wraps 2 to 0. With i at 0, the first
+        // press shows players[0].
+        if (i == 0)
+        {
+            
+            players[0].SetActive(true);
+            players[1].SetActive(false);
+            players[2].SetActive(false);
+
+        }
+        else if (i == 1)
+        {
+            players[1].SetActive(true);
+            players[0].SetActive(false);
+            players[2].SetActive(false);
+
+        }
+        else if (i == 2)
+        {
+            players[2].SetActive(true);
+            players[1].SetActive(false);
+            players[0].SetActive(false);
+
+        }
+        i = i + 1;
+        if (i == 3)
+        {
+            i = 0;
+        }
+    }
+
+    public void Previus()
+    {
+        tap.Play();
+        // Shares i with Nextplayer. It shows the character at i, then steps back and wraps -1 to
+        // 2. For example, with i at 1 it shows players[1] and sets i to 0.
+        if (i == 0)
+        {
+            players[0].SetActive(true);
+            players[1].SetActive(false);
+            players[2].SetActive(false);
+
+        }
+        else if (i == 1)
+        {
+            players[1].SetActive(true);
+            players[0].SetActive(false);
+            players[2].SetActive(false);
+
+        }
+        else if (i == 2)
+        {
+            players[2].SetActive(true);
+            players[1].SetActive(false);
+            players[0].SetActive(false);
+
+        }
+        i = i - 1;
+        if (i == -1)
+        {
+            i = 2;
+        }
+    }
+
+    public void FacebookLink()
+    {
+        tap.Play();
+        Application.OpenURL("https://www.facebook.com/examplegames");
+    }
+
+    public void ConnectMP()
+    {
+        tap.Play();
+        // ButtonBtn is shown only by this view, and BackonGui hides it again.
+        ButtonBtn.SetActive(true);
+        Startpanel.SetActive(false);
+        levelSelection.SetActive(false);
+
+        Settings.SetActive(false);
+        Quitpanel.SetActive(false); 
+    }
+
+    }
