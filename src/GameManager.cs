@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour
     [SerializeField] AudioClip HeadShotAudio;
     public GameObject HeadShotImage;
     AudioSource ads;
-    GameObject[] gunads;
+    [SerializeField] GameObject[] gunads;
 
     public static bool isnext;
     public string[] objectivemessage;
@@ -236,15 +236,15 @@ public class GameManager : MonoBehaviour
         ShowPlayerOnStart();
 
 
-        // This reads "Sound", a different key from the "Sounds" read in Start.
-        if (PlayerPrefs.GetInt("Sound", 0) == 1)
+        // The menu's sound setting, "Sounds", switches the gun audio on.
+        if (PlayerPrefs.GetInt("Sounds", 0) == 1)
         {
             foreach (GameObject ad in gunads)
             {
                 ad.GetComponent<AudioSource>().enabled = true;
             }
         }
-        else if (PlayerPrefs.GetInt("Sound", 0) == 0)
+        else if (PlayerPrefs.GetInt("Sounds", 0) == 0)
         {
         }
     }
@@ -695,7 +695,8 @@ public class GameManager : MonoBehaviour
 
     public void SkipLevelbtn()
     {
-      
+        WinLevel();
+        Nextlevel();
     }
     public void WinLevel()
     {
@@ -731,6 +732,7 @@ public class GameManager : MonoBehaviour
     {
         Debug.Log("check1");
         skiplevel.SetActive(false);
+        CounterFailed++;
         PlayerPrefs.SetInt("Failed", CounterFailed);
         Debug.Log( CounterFailed);
         // After the third recorded failure the skip-level button is shown and the counter starts
@@ -851,6 +853,7 @@ public class GameManager : MonoBehaviour
 
     void UpdateScore()
     {
+        scoreText.text = score.ToString();
     }
     public void weaponselect()
     {

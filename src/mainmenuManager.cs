@@ -56,7 +56,7 @@ using UnityEngine.Advertisements;
             {
                 if (PlayerPrefs.GetInt("LevelsCompleted") > i)
                 {
-                    
+                    LvlBtn[i].GetComponent<Button>().interactable = true;
                 }
             }
 
