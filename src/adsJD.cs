@@ -7,8 +7,8 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class adsJD : MonoBehaviour
 {
-    public string gameId = "1234567";
-    public bool testMode = true;
+    string gameId = "1234567";
+    bool testMode = true;
     string interstitial = "video";
     string rewardedVideo = "rewardedVideo";
     string banner = "banner";
