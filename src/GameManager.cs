@@ -75,6 +75,8 @@ public class GameManager : MonoBehaviour
 
     public static GameManager Instance;
     public static int count;
+    // Kill count at which levels 0 and 2 next respawn their laptop or hostage.
+    int respawnAt = 3;
     // level manager variables...
     public int numberofEnemies;
     public GameObject[] objects;
@@ -598,7 +600,8 @@ public class GameManager : MonoBehaviour
     }
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        // While the game runs, Escape is left to the pause check below.
+        if (Input.GetKeyDown(KeyCode.Escape) && isgamestart == false)
         {
             Debug.Log("Quit Called");
             Application.Quit();
@@ -623,21 +626,21 @@ public class GameManager : MonoBehaviour
         {
             Debug.Log("next one Dino..");
         }
-        // On level 0, every third kill respawns the laptop at objects[0] and resets count.
-        if (count >= 3 && PlayerPrefs.GetInt("currentLevel") == 0)
+        // On level 0, every third kill respawns the laptop at objects[0].
+        if (count >= respawnAt && PlayerPrefs.GetInt("currentLevel") == 0)
         {
             Instantiate(laptop, objects[0].transform.position, Quaternion.identity);
             Debug.Log("lap insii");
             
-            count = -2;
+            respawnAt += 3;
         }
-        // On level 2, every third kill respawns the hostage at p[4] and resets count.
-        if (count >= 3 && PlayerPrefs.GetInt("currentLevel") == 2)
+        // On level 2, every third kill respawns the hostage at p[4].
+        if (count >= respawnAt && PlayerPrefs.GetInt("currentLevel") == 2)
         {
             Instantiate(hostage, p[4].transform.position, Quaternion.identity);
             Debug.Log("hostage institaed");
             
-            count = -2;
+            respawnAt += 3;
         }
         // hostageTrigger and familyTigger are public statics that scripts outside this file can
         // set. Invoke is queued on every frame the flag stays true, until the invoked method
@@ -664,7 +667,7 @@ public class GameManager : MonoBehaviour
         }
         if (isgamestart)
         {
-            if (islevelWin == false || islevelfailed == false)
+            if (islevelWin == false && islevelfailed == false)
             {
                 if (Input.GetKeyDown(KeyCode.Escape) && ispause == false)
                 {
@@ -703,8 +706,9 @@ public class GameManager : MonoBehaviour
         AudioEndGame.Play();
         Audiowinlevel.Play();
         // currentLevel is advanced before LevelsCompleted is compared. Example: winning level 3
-        // sets currentLevel to 4, and LevelsCompleted becomes 5 if it was 4 or less.
-        PlayerPrefs.SetInt("currentLevel", PlayerPrefs.GetInt("currentLevel") + 1);
+        // sets currentLevel to 4, and LevelsCompleted becomes 5 if it was 4 or less. After the
+        // last level, 19, play goes on from level 0.
+        PlayerPrefs.SetInt("currentLevel", (PlayerPrefs.GetInt("currentLevel") + 1) % 20);
         PlayerPrefs.SetInt("Score", score);
         ad.showRewardVideoAd();
         if (PlayerPrefs.GetInt("LevelsCompleted") <= PlayerPrefs.GetInt("currentLevel"))

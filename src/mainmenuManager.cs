@@ -34,9 +34,11 @@ using UnityEngine.Advertisements;
             Time.timeScale = 1;
             
             Score = PlayerPrefs.GetInt("Score");
-            // Sounds is forced to 1 on every Start, so the check below always unpauses audio and
-            // the mute lasts only until the menu reloads.
-            PlayerPrefs.SetInt("Sounds", 1);
+            // Sounds starts at 1 on first launch. After that the player's choice is kept.
+            if (!PlayerPrefs.HasKey("Sounds"))
+            {
+                PlayerPrefs.SetInt("Sounds", 1);
+            }
         // The interstitial is requested here so that settings() has one to show.
         ads.requestInterstitialAd();
         ads.showBannerAd();
@@ -62,7 +64,7 @@ using UnityEngine.Advertisements;
 
             if (PlayerPrefs.GetInt("Sounds") == 0)
             {
-                
+                SoundsBtn.GetComponent<Image>().sprite = SoundOff;
                 AudioListener.pause = true;
             }
             else
@@ -213,8 +215,8 @@ using UnityEngine.Advertisements;
         Settings.SetActive(false);
         Quitpanel.SetActive(false);
         playerselection.SetActive(true);
-        // players needs at least three entries. The selection opens on players[1], but i is left
-        // as it was.
+        // players needs at least three entries. The selection opens on players[1].
+        i = 1;
         players[0].SetActive(false);
         players[1].SetActive(true);
         players[2].SetActive(false);
@@ -231,8 +233,12 @@ using UnityEngine.Advertisements;
     public void Nextplayer()
     {
         tap.Play();
-        // Shows the character at i, then moves i forward and wraps 2 to 0. With i at 0, the first
-        // press shows players[0].
+        // Moves i forward, wrapping 2 to 0, then shows the character at i.
+        i = i + 1;
+        if (i == 3)
+        {
+            i = 0;
+        }
         if (i == 0)
         {
             
@@ -255,18 +261,18 @@ using UnityEngine.Advertisements;
             players[0].SetActive(false);
 
         }
-        i = i + 1;
-        if (i == 3)
-        {
-            i = 0;
-        }
     }
 
     public void Previus()
     {
         tap.Play();
-        // Shares i with Nextplayer. It shows the character at i, then steps back and wraps -1 to
-        // 2. For example, with i at 1 it shows players[1] and sets i to 0.
+        // Shares i with Nextplayer. It steps i back, wrapping -1 to 2, then shows the character
+        // at i. For example, with i at 1 it sets i to 0 and shows players[0].
+        i = i - 1;
+        if (i == -1)
+        {
+            i = 2;
+        }
         if (i == 0)
         {
             players[0].SetActive(true);
@@ -287,11 +293,6 @@ using UnityEngine.Advertisements;
             players[1].SetActive(false);
             players[0].SetActive(false);
 
-        }
-        i = i - 1;
-        if (i == -1)
-        {
-            i = 2;
         }
     }
 

@@ -88,15 +88,19 @@ public class GameTests : HostTest
     public void G5_KillTargetWinsAndLevelZeroRespawnsItsLaptop()
     {
         Level(0);
-        Run("kill 3", "wait 0.1");
+        Run("kill", "wait 0.1", "kill", "wait 0.1", "kill", "wait 0.1");
         Assert.Equal(2, Clones("laptop"));
-        Assert.Equal(-2, GameManager.count);
-        Run("kill 9", "wait 1.9");
+        Run("kill", "wait 0.1", "kill", "wait 0.1", "kill", "wait 0.1");
+        Assert.Equal(3, Clones("laptop"));
+        Run("kill", "wait 1.9");
         Assert.False(Shown("panel1"));
         Assert.Contains("play Audiowinlevel", Run("wait 0.2"));
         Assert.True(Shown("panel1"));
         Assert.False(Shown("hideobject0"));
         Assert.Equal((2, 1, 0f), (PlayerPrefs.GetInt("LevelsCompleted"), PlayerPrefs.GetInt("currentLevel"), Time.timeScale));
+        // Escape on the win panel does not pause, as a resume would run the queued wins again.
+        Run("key Escape");
+        Assert.False(Shown("panel5"));
     }
 
     [Fact]
@@ -141,6 +145,10 @@ public class GameTests : HostTest
         Run("click Resume", "wait 9.1");
         Assert.True(Shown("player") && Shown("hideobject0"));
         Assert.False(Shown("panel5"));
+        // Escape pauses a running game; pressed again on the pause panel, it quits.
+        Assert.DoesNotContain("quit", Run("key Escape"));
+        Assert.True(Shown("panel5"));
+        Assert.Contains("quit", Run("key Escape"));
     }
 
     [Fact]

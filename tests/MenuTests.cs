@@ -58,7 +58,7 @@ public class MenuTests : HostTest
             Run("click " + button);
             seen.AddRange(Enumerable.Range(0, 3).Where(n => Shown("players" + n)));
         }
-        Assert.Equal(new[] { 1, 0, 1, 2, 0, 1, 0, 2 }, seen);
+        Assert.Equal(new[] { 1, 2, 0, 1, 2, 1, 0, 2 }, seen);
         Assert.True(Shown("playerselection") && Shown("cam2"));
     }
 
