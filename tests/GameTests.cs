@@ -18,7 +18,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G1_EachLevelGetsItsTimeTargetPlayerSpawnAndEnemies()
+    public void EachLevelGetsItsTimeTargetPlayerSpawnAndEnemies()
     {
         // per level: seconds, kills to win, spawned copies, scene enemies switched on
         var levels = new (float, int, int, bool)[]
@@ -39,7 +39,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G2_IntroCamerasHandOverToThePlayer()
+    public void IntroCamerasHandOverToThePlayer()
     {
         Level(0);
         Assert.True(Shown("SecurityCam") && Shown("laptop(Clone)"));
@@ -59,7 +59,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G3_CountdownLabelsFallAndTimeoutFails()
+    public void CountdownLabelsFallAndTimeoutFails()
     {
         Level(1);
         Run("wait 0.1");
@@ -76,7 +76,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G4_LetGoClosesTheObjectivePanel()
+    public void LetGoClosesTheObjectivePanel()
     {
         Level(1);
         Assert.True(Shown("panel4"));
@@ -85,7 +85,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G5_KillTargetWinsAndLevelZeroRespawnsItsLaptop()
+    public void KillTargetWinsAndLevelZeroRespawnsItsLaptop()
     {
         Level(0);
         Run("kill", "wait 0.1", "kill", "wait 0.1", "kill", "wait 0.1");
@@ -104,7 +104,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G6_NextlevelStartsTheFollowingLevel()
+    public void NextlevelStartsTheFollowingLevel()
     {
         Level(0);
         Run("kill 7", "wait 2.2");
@@ -114,7 +114,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G7_ThirdFailureShowsSkipLevelWhichPassesTheLevel()
+    public void ThirdFailureShowsSkipLevelWhichPassesTheLevel()
     {
         Level(1);
         for (int failure = 1; failure <= 3; failure++)
@@ -131,7 +131,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G8_PauseFreezesTimerAndPendingIntroUntilResume()
+    public void PauseFreezesTimerAndPendingIntroUntilResume()
     {
         Level(0);
         Run("wait 1");
@@ -152,7 +152,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G9_RestartReloadsTheLevelAndMainMenuLeaves()
+    public void RestartReloadsTheLevelAndMainMenuLeaves()
     {
         Level(1);
         Run("kill 2", "wait 5", "click Restart", "wait 0.1");
@@ -164,7 +164,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G10_HealthPackIsUsedOnlyWhenOneIsStoredAndTheBarIsLow()
+    public void HealthPackIsUsedOnlyWhenOneIsStoredAndTheBarIsLow()
     {
         Level(1);
         Slider health = Get<Slider>("HealthBar");
@@ -180,7 +180,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G11_ScoreShowsOnItsLabelAndReachesTheMenu()
+    public void ScoreShowsOnItsLabelAndReachesTheMenu()
     {
         Level(1);
         Run("score 10", "score 5");
@@ -192,7 +192,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G12_WeaponButtonCyclesSlotsThreeFiveTwo()
+    public void WeaponButtonCyclesSlotsThreeFiveTwo()
     {
         Level(1);
         foreach (int slot in new[] { 3, 5, 2, 3 })
@@ -203,7 +203,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G13_HostageAndFamilyRescueWinTheLevel()
+    public void HostageAndFamilyRescueWinTheLevel()
     {
         Level(1);
         Run("hostage", "wait 0.1");
@@ -222,7 +222,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void G14_GunAudioFollowsTheMenuSoundSetting()
+    public void GunAudioFollowsTheMenuSoundSetting()
     {
         Level(1);
         Assert.All(Enumerable.Range(0, 6), n => Assert.True(Get<AudioSource>("gunads" + n).enabled));

@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests : HostTest
 {
     [Fact]
-    public void M1_StartShowsTheStartPanelAndAdsAndSetsTheFirstLaunchPrefs()
+    public void StartShowsTheStartPanelAndAdsAndSetsTheFirstLaunchPrefs()
     {
         Assert.Contains("banner shown: banner", output.ToString());
         Assert.Contains("ad loaded: video", output.ToString());
@@ -20,7 +20,7 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M2_PlayOpensTheLevelPanel()
+    public void PlayOpensTheLevelPanel()
     {
         Assert.Contains("play tap", Run("click Play"));
         Assert.True(Shown("Loadingpanel"));
@@ -29,7 +29,7 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M3_SettingsShowsTheLoadedInterstitialOnce()
+    public void SettingsShowsTheLoadedInterstitialOnce()
     {
         Assert.Contains("ad shown: video", Run("click settings"));
         Assert.True(Shown("Settings"));
@@ -37,7 +37,7 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M4_SoundButtonTogglesPrefSpriteAndListener()
+    public void SoundButtonTogglesPrefSpriteAndListener()
     {
         Run("click SoundsBtn");
         Assert.Equal(0, PlayerPrefs.GetInt("Sounds"));
@@ -50,7 +50,7 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M5_CharacterSelectionShowsOneCharacterAndWrapsBothWays()
+    public void CharacterSelectionShowsOneCharacterAndWrapsBothWays()
     {
         var seen = new List<int>();
         foreach (string button in new[] { "Selectplayer", "Nextplayer", "Nextplayer", "Nextplayer", "Nextplayer", "Previus", "Previus", "Previus" })
@@ -63,7 +63,7 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M6_QuitDialogAndEscapeQuit()
+    public void QuitDialogAndEscapeQuit()
     {
         Run("click Quit");
         Assert.True(Shown("Quitpanel"));
@@ -80,7 +80,7 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M7_BackAndBackonGuiReturnToTheStartPanel()
+    public void BackAndBackonGuiReturnToTheStartPanel()
     {
         Run("click Selectplayer", "click back");
         Assert.True(Shown("Startpanel"));
@@ -91,14 +91,14 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M8_LinksOpenTheirPages()
+    public void LinksOpenTheirPages()
     {
         Assert.Contains("open https://www.facebook.com/examplestudio/", Run("click link"));
         Assert.Contains("open https://www.facebook.com/examplegames", Run("click FacebookLink"));
     }
 
     [Fact]
-    public void M9_ConnectMPShowsItsView()
+    public void ConnectMPShowsItsView()
     {
         Run("click ConnectMP");
         Assert.True(Shown("ButtonBtn"));
@@ -106,7 +106,7 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M10_LevelButtonStoresTheLevelAndLoadsTheGameBehindARisingBar()
+    public void LevelButtonStoresTheLevelAndLoadsTheGameBehindARisingBar()
     {
         string printed = Run("click Play", "click LvlBtn0");
         Assert.Equal(0, PlayerPrefs.GetInt("currentLevel"));
@@ -125,7 +125,7 @@ public class MenuTests : HostTest
     }
 
     [Fact]
-    public void M11_LevelButtonsOpenWithLevelsCompleted()
+    public void LevelButtonsOpenWithLevelsCompleted()
     {
         Assert.Equal(new[] { 0 }, Unlocked());
         Run("click Play", "click LvlBtn3");
