@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour
     public GameObject FPSWeapon;
 
     float elapsed = 0;
-    float t1 = 0;      //hold the time that round of the game started
+    float roundStartTime = 0;      //hold the time that round of the game started
     float gameTime;
     public float RemainingTime = 0;
 
@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
     public Text MilliSecs;
 
     public static bool islevelFailed;
-    bool isff = false;
+    bool isTimeoutHandled = false;
 
     public static bool timeup;
     // Level3 Mission
@@ -110,7 +110,7 @@ public class GameManager : MonoBehaviour
     public GameObject skiplevel;
     public adsJD ad;
 
-    int j = 2;
+    int weaponSlot = 2;
 
     
     void Start()
@@ -129,9 +129,9 @@ public class GameManager : MonoBehaviour
        Enimesleft = 10;
         timeup = false;
         Time.timeScale = 1;
-        isff = false;
+        isTimeoutHandled = false;
 
-        t1 = Time.time;
+        roundStartTime = Time.time;
         RemainingTime = 0;
         elapsed = 0;
 
@@ -193,7 +193,7 @@ public class GameManager : MonoBehaviour
         // Countdown from the level's gameTime, on Time.time, which scales with Time.timeScale, so
         // a pause at timeScale 0 freezes it. Example: gameTime 125.5 gives Minutes 2, Seconds 5,
         // Milisecs 12550 - 500 = 12050, and the % 100 in the label leaves 50.
-        elapsed = Time.time - t1;
+        elapsed = Time.time - roundStartTime;
         RemainingTime = gameTime - elapsed;
         // Clamped at zero so the labels never go negative and the exact == 0 timeout test below
         // can be met.
@@ -208,13 +208,14 @@ public class GameManager : MonoBehaviour
         mins.text = string.Format("{00:00}", Minutes);
         secs.text = string.Format("{00:00}", Seconds);
         MilliSecs.text = string.Format("{00:00}", Milisecs % 100);
-        // isff lets a timeout raise the failure flags only once per scene load; Start resets it.
-        if (RemainingTime == 0 && isff == false)
+        // isTimeoutHandled lets a timeout raise the failure flags only once per scene load; Start
+        // resets it.
+        if (RemainingTime == 0 && isTimeoutHandled == false)
         {
             Debug.Log("failed");
             timeup = true;
             islevelfailed = true;
-            isff = true;
+            isTimeoutHandled = true;
         }
 
     }
@@ -241,9 +242,9 @@ public class GameManager : MonoBehaviour
         // The menu's sound setting, "Sounds", switches the gun audio on.
         if (PlayerPrefs.GetInt("Sounds", 0) == 1)
         {
-            foreach (GameObject ad in gunads)
+            foreach (GameObject gun in gunads)
             {
-                ad.GetComponent<AudioSource>().enabled = true;
+                gun.GetComponent<AudioSource>().enabled = true;
             }
         }
         else if (PlayerPrefs.GetInt("Sounds", 0) == 0)
@@ -281,8 +282,8 @@ public class GameManager : MonoBehaviour
 
         if (PlayerPrefs.GetInt("currentLevel") == 2)
         {
-            GameObject Hostaga1 = GameObject.FindGameObjectWithTag("hostag1");
-            Destroy(Hostaga1);
+            GameObject hostage1 = GameObject.FindGameObjectWithTag("hostag1");
+            Destroy(hostage1);
             Debug.Log("hostage destoryed");
             panel[6].SetActive(true);
         }
@@ -606,7 +607,7 @@ public class GameManager : MonoBehaviour
             Debug.Log("Quit Called");
             Application.Quit();
         }
-        if (isgamestart == true && RemainingTime == (100))
+        if (isgamestart == true && RemainingTime == 100)
         {
             SecurityCam.SetActive(false);
             fpscam.SetActive(true);
@@ -861,22 +862,22 @@ public class GameManager : MonoBehaviour
     }
     public void weaponselect()
     {
-        // Cycles weapon slots 2, 3, 5, then back to 2. j starts at 2, so the first press selects
-        // slot 3.
-        if (j == 2)
+        // Cycles weapon slots 2, 3, 5, then back to 2. weaponSlot starts at 2, so the first press
+        // selects slot 3.
+        if (weaponSlot == 2)
         {
-            j = 3;
+            weaponSlot = 3;
 
         }
-        else if (j == 3)
+        else if (weaponSlot == 3)
         {
-            j = 5;
+            weaponSlot = 5;
         }
-        else if (j == 5)
+        else if (weaponSlot == 5)
         {
-            j = 2;
+            weaponSlot = 2;
         }
-        StartCoroutine(FPSWeapon.GetComponent<PlayerWeapons>().SelectWeapon(j));
+        StartCoroutine(FPSWeapon.GetComponent<PlayerWeapons>().SelectWeapon(weaponSlot));
     }
 
     /// <summary>
