@@ -23,7 +23,7 @@ using UnityEngine.Advertisements;
         public GameObject[] LvlTxt;
         public int Score;
         public GameObject Cam1, cam2;
-        int i = 0;
+        int playerIndex = 0;
         public AudioSource tap;
         public GameObject ButtonBtn;
        public adsJD ads;
@@ -216,7 +216,7 @@ using UnityEngine.Advertisements;
         Quitpanel.SetActive(false);
         playerselection.SetActive(true);
         // players needs at least three entries. The selection opens on players[1].
-        i = 1;
+        playerIndex = 1;
         players[0].SetActive(false);
         players[1].SetActive(true);
         players[2].SetActive(false);
@@ -233,13 +233,13 @@ using UnityEngine.Advertisements;
     public void Nextplayer()
     {
         tap.Play();
-        // Moves i forward, wrapping 2 to 0, then shows the character at i.
-        i = i + 1;
-        if (i == 3)
+        // Moves playerIndex forward, wrapping 2 to 0, then shows the character at playerIndex.
+        playerIndex = playerIndex + 1;
+        if (playerIndex == 3)
         {
-            i = 0;
+            playerIndex = 0;
         }
-        if (i == 0)
+        if (playerIndex == 0)
         {
             
             players[0].SetActive(true);
@@ -247,14 +247,14 @@ using UnityEngine.Advertisements;
             players[2].SetActive(false);
 
         }
-        else if (i == 1)
+        else if (playerIndex == 1)
         {
             players[1].SetActive(true);
             players[0].SetActive(false);
             players[2].SetActive(false);
 
         }
-        else if (i == 2)
+        else if (playerIndex == 2)
         {
             players[2].SetActive(true);
             players[1].SetActive(false);
@@ -266,28 +266,29 @@ using UnityEngine.Advertisements;
     public void Previus()
     {
         tap.Play();
-        // Shares i with Nextplayer. It steps i back, wrapping -1 to 2, then shows the character
-        // at i. For example, with i at 1 it sets i to 0 and shows players[0].
-        i = i - 1;
-        if (i == -1)
+        // Shares playerIndex with Nextplayer. It steps playerIndex back, wrapping -1 to 2, then
+        // shows the character at playerIndex. For example, from 1 it steps to 0 and shows
+        // players[0].
+        playerIndex = playerIndex - 1;
+        if (playerIndex == -1)
         {
-            i = 2;
+            playerIndex = 2;
         }
-        if (i == 0)
+        if (playerIndex == 0)
         {
             players[0].SetActive(true);
             players[1].SetActive(false);
             players[2].SetActive(false);
 
         }
-        else if (i == 1)
+        else if (playerIndex == 1)
         {
             players[1].SetActive(true);
             players[0].SetActive(false);
             players[2].SetActive(false);
 
         }
-        else if (i == 2)
+        else if (playerIndex == 2)
         {
             players[2].SetActive(true);
             players[1].SetActive(false);
